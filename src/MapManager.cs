@@ -287,19 +287,19 @@ namespace Assets.Scripts
             var left = pos.x - range;
             var right = pos.x + range;
 
-            if (top > 20)
-                top = 20;
+            if (top > 19)
+                top = 19;
             if (bot < 0)
                 bot = 0;
             if (left < 0)
                 left = 0;
-            if (right > 20)
-                right = 20;
+            if (right > 19)
+                right = 19;
 
-            // The upper bounds are exclusive, so the square covers pos - range up to pos + range -
-            // 1, e.g. range 2 at x = 5 gives x 3 to 6 and not 7.
-            for (int x = left; x < right; x++)
-                for (int y = bot; y < top; y++)
+            // The bounds are inclusive, so the square covers pos - range up to pos + range, e.g.
+            // range 2 at x = 5 gives x 3 to 7.
+            for (int x = left; x <= right; x++)
+                for (int y = bot; y <= top; y++)
                     ListBlocks.Add(TownBlocks[x, y]);
 
             return ListBlocks;

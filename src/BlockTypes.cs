@@ -1,0 +1,14 @@
+namespace Assets.Scripts
+{
+    /// <summary>
+    /// The zoning of a block; Unused is empty land.
+    /// </summary>
+    public enum BlockTypes
+    {
+        Unused,
+        Residential,
+        Commercial,
+        Industrial,
+        Park
+    }
+}

@@ -1,0 +1,10 @@
+namespace Assets.Scripts.Database.SQLite.Enums
+{
+    /// <summary>
+    /// How a table is created; AllImplicit makes a property named Id the auto-numbered key.
+    /// </summary>
+    public enum CreateFlags
+    {
+        AllImplicit = (int) global::SQLite.CreateFlags.AllImplicit
+    }
+}

@@ -1,7 +1,8 @@
 namespace Assets.Scripts.Database.SQLite.Enums
 {
     /// <summary>
-    /// How a table is created; AllImplicit makes a property named Id the auto-numbered key.
+    /// How a table is created; AllImplicit makes a property named Id the key and indexes those
+    /// whose names end in Id.
     /// </summary>
     public enum CreateFlags
     {

@@ -66,10 +66,6 @@ namespace UnityEngine
             foreach (var doomed in _doomed.ToList())
                 DestroyNow(doomed);
             _doomed.Clear();
-            Input.Down.Clear();
-            Input.Held.Clear();
-            Input.mouseScrollDelta = new Vector2(0, 0);
-            Input.LeftButtonDown = false;
         }
 
         internal static void Doom(Object target)

@@ -71,7 +71,8 @@ namespace Example
                 Engine.RunFrame(FrameLength, clicked: MapManager.Instance.TownBlocks[x, y].gameObject);
             else if (words.Length == 2 && words[0] == "wait" && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var seconds))
             {
-                for (var frame = 0; frame < Math.Round(seconds / FrameLength); frame++)
+                var frames = Math.Round(seconds / FrameLength);
+                for (var frame = 0; frame < frames; frame++)
                     Engine.RunFrame(FrameLength);
             }
             else

@@ -54,9 +54,8 @@ namespace Assets.Scripts
         // Start is called before the first frame update
         void Start()
         {
-            // The grid must exist before the loop reads TownBlocks.
+            // The loop, started in OnEnable, first reads TownBlocks a second later, after this.
             SetupMap();
-            StartCoroutine(UpdateLoop());
         }
 
         // Update is called once per frame
@@ -74,13 +73,14 @@ namespace Assets.Scripts
 
         void OnEnable()
         {
-            // The loop below stops once the component is disabled and is not restarted when it is
-            // enabled again, because Start runs only once.
+            // The loop starts each time the component is enabled, so it runs again after a disable.
             _running = true;
+            StartCoroutine(UpdateLoop());
         }
         void OnDisable()
         {
             _running = false;
+            StopAllCoroutines();
         }
         #endregion
 

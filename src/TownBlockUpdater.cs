@@ -10,18 +10,16 @@ namespace Assets.Scripts
     {
         private bool _running;
 
-        // Start is called before the first frame update
-        private void Start()
-        {
-            StartCoroutine(UpdateLoop());
-        }
+        // The loop starts each time the component is enabled, so it runs again after a disable.
         void OnEnable()
         {
             _running = true;
+            StartCoroutine(UpdateLoop());
         }
         void OnDisable()
         {
             _running = false;
+            StopAllCoroutines();
         }
 
         private IEnumerator UpdateLoop()

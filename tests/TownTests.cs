@@ -37,6 +37,16 @@ namespace Tests
         private void StopGrowth() => UnityEngine.Object.Destroy(_host.Map.GetComponent<TownBlockUpdater>());
 
         /// <summary>
+        /// Switches the map object off for a few frames and on again.
+        /// </summary>
+        private void SwitchMapOffAndOn()
+        {
+            _host.Map.SetActive(false);
+            _host.Run("wait 0.1");
+            _host.Map.SetActive(true);
+        }
+
+        /// <summary>
         /// Selects with the key, zones the cell, clears the selection and raises to the level.
         /// </summary>
         private void Zone(string key, int x, int y, int level = 1)
@@ -113,6 +123,7 @@ namespace Tests
             for (var x = 0; x < 20; x++)
                 for (var y = 0; y < 20; y++)
                     Map.RegisterTileClicked(new Vector2Int(x, y));
+            SwitchMapOffAndOn();
             // Once the totals count 400 homes and no shops or industry, every home picked falls.
             _host.Run("wait 3");
             Assert.Contains(Map.TownBlocks.Cast<TownBlock>(), b => b.BlockType == BlockTypes.Unused);
@@ -162,6 +173,7 @@ namespace Tests
         public void TotalsSumTheLevelsAndCountParksOnceEach()
         {
             StopGrowth();
+            SwitchMapOffAndOn();
             Zone("Alpha1", 1, 1);
             Map.PerformBlockUpdate(new Vector2Int(1, 1), true);
             Map.PerformBlockUpdate(new Vector2Int(1, 1), true);

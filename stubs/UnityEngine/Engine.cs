@@ -80,6 +80,11 @@ namespace UnityEngine
                 _routines.Add(routine);
         }
 
+        internal static void StopRoutines(MonoBehaviour owner)
+        {
+            _routines.RemoveAll(routine => routine.Owner == owner);
+        }
+
         /// <summary>
         /// Awake once, then OnEnable, as when a component becomes active.
         /// </summary>

@@ -158,6 +158,11 @@ namespace UnityEngine
         {
             Engine.StartRoutine(this, routine);
         }
+
+        public void StopAllCoroutines()
+        {
+            Engine.StopRoutines(this);
+        }
     }
 
     /// <summary>

@@ -36,7 +36,7 @@ namespace Assets.Scripts.Database
 
         DynamicDataService()
         {
-            var filePath = $"{Application.persistentDataPath}/{"DynamicDb.db"}";
+            var filePath = $"{Application.persistentDataPath}/DynamicDb.db";
             if(!File.Exists(filePath))
             {
                 Debug.Log("Creating new player database file.");

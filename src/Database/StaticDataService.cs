@@ -34,7 +34,7 @@ namespace Assets.Scripts.Database
 
         StaticDataService()
         {
-            var filePath = $"{Application.dataPath}/StreamingAssets/{"StaticDb.db"}";
+            var filePath = $"{Application.dataPath}/StreamingAssets/StaticDb.db";
             if (!File.Exists(filePath))
             {
                 Debug.LogError("Game database not found!");
